@@ -146,7 +146,7 @@ internal abstract class SplitterElement : RowPanel
 		// later painting.
 		Region oldClip = g.Clip;
 		g.IntersectClip(rcContent);
-		_splitterPanel._RaiseDrawSplitter(new DrawSplitterEventArgs(g, rcContent, _splitterPanel._Horizontal));
+		_splitterPanel.RaiseDrawSplitter(new DrawSplitterEventArgs(g, rcContent, _splitterPanel.IsHorizontallyDocked));
 		g.Clip = oldClip;
 	}
 }

@@ -26,10 +26,10 @@ internal class CollapsingAreaPanel : RowPanel
 
 		// The collapsing strip's thickness runs across the split direction: width for horizontal
 		// panels, height otherwise.
-		if (_parent._Horizontal)
-			Width = sc.MaxCollapsedAreaSize;
+		if (_parent.IsHorizontallyDocked)
+			Width = sc.SplitSectionWidth;
 		else
-			Height = sc.MaxCollapsedAreaSize;
+			Height = sc.SplitSectionWidth;
 
 		Style = style;
 

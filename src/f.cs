@@ -48,7 +48,7 @@ internal class HeaderPanel : DockPanel
 		_text.Text = _panel.Text;
 
 		// initialize the background for the header area
-		Style = styles[ScStyles.PanelHeader];
+		Style = styles[ScStyles.PanelHeader].Clone();
 
 		base.Style.BackColor = container.SplitterColor;
 		base.Style.Corners = (C1.Framework.Corners)container.Corners;
@@ -78,7 +78,7 @@ internal class HeaderPanel : DockPanel
 				style.HorizontalAlignment = Alignment.Center;
 				break;
 		}
-		Color clr = _panel._GetForeColor();
+		Color clr = _panel.GetEffectiveHeaderForeColor();
 		if (clr.IsEmpty)
 			clr = container.ForeColor;
 		style.ForeColor = clr;
@@ -110,7 +110,7 @@ internal class HeaderPanel : DockPanel
 				style.Padding = new C1.Framework.Thickness(ScUtil.Scale(3), 0, ScUtil.Scale(3), 0);
 				break;
 		}
-		clr = _panel._GetHeaderColor();
+		clr = _panel.GetEffectiveHeaderBackColor();
 		if (clr.IsEmpty)
 			clr = Color.Transparent;
 		style.BackColor = clr;
@@ -134,7 +134,7 @@ internal class HeaderPanel : DockPanel
 			style.Corners = new C1.Framework.Corners(0, container.Corners, 0, 0);
 		// Right padding of half the spare space; the remainder is added to the button size above.
 		style.Padding = new C1.Framework.Thickness(ScUtil.Scale(2), 0, extraSpace / 2, 0);
-		style.BackColor = _panel._GetCloseButtonAreaColor();
+		style.BackColor = _panel.GetEffectiveHeaderButtonBackColor();
 		_btnArea.Style = style;
 
 		// initialize close button style
@@ -165,7 +165,7 @@ internal class HeaderPanel : DockPanel
 			_txtCell.Height = Math.Max(0, container.HeaderHeight - width);
 
 			style = styles[ScStyles.FixedLine].Clone();
-			style.BackColor = _panel._GetFixedLineColor();
+			style.BackColor = _panel.GetEffectiveHeaderLineColor();
 			_fixedLine.Height = width;
 			_fixedLine.Style = style;
 			// Parent is checked so the line is added or removed only once when this is called
@@ -191,10 +191,10 @@ internal class HeaderPanel : DockPanel
 
 		// At design time a header click selects the panel in the designer instead of raising the
 		// panel's click.
-		if (!_panel._isDesignMode)
+		if (!_panel.IsInDesignMode)
 		{
 			if(_panel.Enabled)
-				_panel._DoHeaderClick();
+				_panel.RaiseHeaderClick();
 		}
 		else if (_panel.Site != null)
 		{
@@ -211,8 +211,8 @@ internal class HeaderPanel : DockPanel
 	public override void OnDoubleClick(EventArgs e)
 	{
 		base.OnDoubleClick(e);
-		if (!_panel._isDesignMode && _panel.Enabled)
-			_panel._DoHeaderDoubleClick();
+		if (!_panel.IsInDesignMode && _panel.Enabled)
+			_panel.RaiseHeaderDoubleClick();
 	}
 }
 
@@ -226,6 +226,16 @@ internal class HeaderContentPanel : RowPanel, EllipsisController, IToolTipElemen
 	{
 		HitTestable = true;
 		_panel = panel;
+	}
+
+	bool EllipsisController.TrimCaption
+	{
+		get { return true; }
+	}
+
+	void EllipsisController.SavePrefix(string text)
+	{
+		_toolTipTxt = text;
 	}
 
 	bool EllipsisController._CanHover
@@ -249,7 +259,7 @@ internal class HeaderContentPanel : RowPanel, EllipsisController, IToolTipElemen
 		Region oldClip = g.Clip;
 		g.IntersectClip(rcContent);
 		DrawHeaderEventArgs ea = new DrawHeaderEventArgs(g, rcContent);
-		_panel._RaiseDrawHeader(ea);
+		_panel.RaiseDrawHeader(ea);
 		// When a DrawHeader handler sets Finished, the default header text is not drawn.
 		_handled = ea.Finished;
 		g.Clip = oldClip;
@@ -263,13 +273,13 @@ internal class HeaderContentPanel : RowPanel, EllipsisController, IToolTipElemen
 	public override void OnClick(EventArgs e)
 	{
 		if(_panel.Enabled)
-			_panel._DoHeaderClick();
+			_panel.RaiseHeaderClick();
 		base.OnClick(e);
 	}
 	public override void OnDoubleClick(EventArgs e)
 	{
 		if (_panel.Enabled)
-			_panel._DoHeaderDoubleClick();
+			_panel.RaiseHeaderDoubleClick();
 		base.OnDoubleClick(e);
 	}
 }
@@ -372,7 +382,7 @@ internal class PanelHost2 : DockPanel
 
 		// The collapsing area is placed on the edge facing the splitter, opposite the panel's dock
 		// side.
-		if (_panel._Collapsible())
+		if (_panel.Collapsible)
 		{
 			_collapsingArea.ApplyStyle(styles);
 			switch (_panel.Dock)
@@ -402,14 +412,14 @@ internal class PanelHost2 : DockPanel
 			{
 				style = style.Clone();
 				style.Border = new C1.Framework.Thickness(_panel.BorderWidth);
-				style.BorderColor = _panel._GetBorderColor();
+				style.BorderColor = _panel.GetEffectiveBorderColor();
 				style.Corners = (C1.Framework.Corners)_panel.SplitContainer.Corners;
 			}
 			_content.Style = style;
 
 			AddChild(_content, DockStyle.Fill);
 
-			if (_panel._hasHeader)
+			if (_panel.HasHeader)
 			{
 				_header.ApplyStyle(styles);
 				_content.AddChild(_header, DockStyle.Top);

@@ -51,7 +51,7 @@ namespace C1.Win.SplitContainer
 		/// </summary>
 		protected override bool CanDrag()
 		{
-			int dist = Panel.AvailableLength;
+			int dist = Panel.ContainerExtent;
 
 			if (dist <= 0)
 			{
@@ -60,12 +60,12 @@ namespace C1.Win.SplitContainer
 
 			// Start height of the drag. GetDistance and SetPanelHeight measure every later change
 			// against this value.
-			_iPanelHeight = Panel.Host.Height;
+			_iPanelHeight = Panel.LayoutHostInstance.Height;
 
 			var sc = this.SplitContainer;
 			int splitWidth = sc.SplitterWidth;
 			int fixedLineWidth = sc.FixedLineWidth;
-			int collapsedSplitterWidth = sc.CollapsedSplitterWidth + fixedLineWidth;
+			int collapsedSplitterWidth = sc.SplitSectionWidth + fixedLineWidth;
 
 			var panels = sc.Panels;
 
@@ -94,7 +94,7 @@ namespace C1.Win.SplitContainer
 					// ignore collapsed panels
 					if (p.Collapsible)
 					{
-						if (p.IsHeightExpanded)
+						if (p.IsHorizontallyDocked)
 						{
 							// splitter for collapsed panel are always same for all collapsed panels
 							maxDist = Math.Min(maxDist, dist - p.MinHeight);
@@ -107,7 +107,7 @@ namespace C1.Win.SplitContainer
 						}
 					}
 				}
-				else if (i == lastPanelIndex || p.IsHeightExpanded)
+				else if (i == lastPanelIndex || p.IsHorizontallyDocked)
 				{
 					// expanded last panel
 					// splitter for collapsed panel are always same
@@ -123,13 +123,13 @@ namespace C1.Win.SplitContainer
 				else if (p.Dock != pos || !p.Resizable)
 				{
 					// visible panel that is not resizeable.
-					dist -= p.Host.Height;
+					dist -= p.LayoutHostInstance.Height;
 					dist -= p.Resizable ? splitWidth : fixedLineWidth;
 				}
 				else
 				{
 					// found resizeable panel
-					maxDist = Math.Min(maxDist, _iPanelHeight + p.Host.Height - p.MinHeight);
+					maxDist = Math.Min(maxDist, _iPanelHeight + p.LayoutHostInstance.Height - p.MinHeight);
 					// done
 					break;
 				}
@@ -153,7 +153,7 @@ namespace C1.Win.SplitContainer
 				this._iOtherPanelHeights = new int[lastPanelIndex - start];
 				for (int j = start; j < lastPanelIndex; j++)
 				{
-					this._iOtherPanelHeights[j - start] = panels[j].ActualHeight;
+					this._iOtherPanelHeights[j - start] = panels[j].LayoutHostInstance.Height;
 				}
 			}
 
@@ -321,7 +321,7 @@ namespace C1.Win.SplitContainer
 			{
 				// The size is stored as a percentage of the available length. Example: 130 of 400
 				// gives 32.5.
-				double ratio = (dist * 100.0 / Panel.AvailableLength);
+				double ratio = (dist * 100.0 / Panel.ContainerExtent);
 				if (sizeRatioProp != null)
 				{
 					sizeRatioProp.SetValue(Panel, ratio);
@@ -347,11 +347,11 @@ namespace C1.Win.SplitContainer
 			int diff = dist - _iPanelHeight;
 			// rest is the space still unassigned after each panel. Each panel's ratio is measured
 			// against the space that remains after the panels before it.
-			int rest = Panel.AvailableLength - dist;
+			int rest = Panel.ContainerExtent - dist;
 
 			int splitWidth = sc.SplitterWidth;
 			int fixedLineWidth = sc.FixedLineWidth;
-			int collapsedSplitterWidth = sc.CollapsedSplitterWidth + fixedLineWidth;
+			int collapsedSplitterWidth = sc.SplitSectionWidth + fixedLineWidth;
 
 			var panels = sc.Panels;
 
@@ -376,7 +376,7 @@ namespace C1.Win.SplitContainer
 					// ignore collapsed panels
 					if (p.Collapsible)
 					{
-						if (p.IsHeightExpanded)
+						if (p.IsHorizontallyDocked)
 						{
 							break;
 						}
@@ -384,7 +384,7 @@ namespace C1.Win.SplitContainer
 						rest -= collapsedSplitterWidth;
 					}
 				}
-				else if (p.IsHeightExpanded)
+				else if (p.IsHorizontallyDocked)
 				{
 					break;
 				}
@@ -451,7 +451,7 @@ namespace C1.Win.SplitContainer
 	}
 
 	/// <summary>
-	/// Width counterpart of HeightSplitterDrag. It uses ActualDock to tell left-docked panels from
+	/// Width counterpart of HeightSplitterDrag. It uses EffectiveDockStyle to tell left-docked panels from
 	/// right-docked ones.
 	/// </summary>
 	internal class WidthSplitterDrag : SplitterElement
@@ -485,20 +485,20 @@ namespace C1.Win.SplitContainer
 
 		protected override bool CanDrag()
 		{
-			int dist = Panel.AvailableLength;
+			int dist = Panel.ContainerExtent;
 
 			if (dist <= 0)
 			{
 				return false; // cancel
 			}
 
-			_iPanelWidth = Panel.Host.Width;
+			_iPanelWidth = Panel.LayoutHostInstance.Width;
 
 			var sc = this.SplitContainer;
 
 			int splitWidth = sc.SplitterWidth;
 			int fixedLineWidth = sc.FixedLineWidth;
-			int collapsedSplitterWidth = sc.CollapsedSplitterWidth + fixedLineWidth;
+			int collapsedSplitterWidth = sc.SplitSectionWidth + fixedLineWidth;
 
 			var panels = sc.Panels;
 
@@ -523,7 +523,7 @@ namespace C1.Win.SplitContainer
 					// ignore collapsed panels
 					if (p.Collapsible)
 					{
-						if (p.IsWidthExpanded)
+						if (p.IsTopOrBottomDocked)
 						{
 							// splitter for collapsed panel are always same for all collapsed panels
 							maxDist = Math.Min(maxDist, dist - p.MinWidth);
@@ -536,7 +536,7 @@ namespace C1.Win.SplitContainer
 						}
 					}
 				}
-				else if (i == lastPanelIndex || p.IsWidthExpanded)
+				else if (i == lastPanelIndex || p.IsTopOrBottomDocked)
 				{
 					// expanded last panel
 					// splitter for collapsed panel are always same
@@ -552,13 +552,13 @@ namespace C1.Win.SplitContainer
 				else if (p.Dock != pos || !p.Resizable)
 				{
 					// visible panel that is not resizeable.
-					dist -= p.Host.Width;
+					dist -= p.LayoutHostInstance.Width;
 					dist -= p.Resizable ? splitWidth : fixedLineWidth;
 				}
 				else
 				{
 					// found resizeable panel
-					maxDist = Math.Min(maxDist, _iPanelWidth + p.Host.Width - p.MinWidth);
+					maxDist = Math.Min(maxDist, _iPanelWidth + p.LayoutHostInstance.Width - p.MinWidth);
 					// done
 					break;
 				}
@@ -579,7 +579,7 @@ namespace C1.Win.SplitContainer
 				_iOtherPanelWidths = new int[lastPanelIndex - start];
 				for (int j = start; j < lastPanelIndex; j++)
 				{
-					_iOtherPanelWidths[j - start] = panels[j].ActualWidth;
+					_iOtherPanelWidths[j - start] = panels[j].LayoutHostInstance.Width;
 				}
 			}
 
@@ -595,7 +595,7 @@ namespace C1.Win.SplitContainer
 
 			if (!Panel.ResizeWhileDragging)
 			{
-				if (Panel.ActualDock == PanelDockStyle.Left)
+				if (Panel.EffectiveDockStyle == PanelDockStyle.Left)
 				{
 					// dragging upwards
 					this._iDragOffset = this.PositionX - _iPanelWidth;
@@ -637,7 +637,7 @@ namespace C1.Win.SplitContainer
 				return;
 			}
 
-			if (Panel.ActualDock == PanelDockStyle.Left)
+			if (Panel.EffectiveDockStyle == PanelDockStyle.Left)
 			{
 				// upwards
 				this.PositionX = GetDistance(clientDragPos) + this._iDragOffset;
@@ -684,7 +684,7 @@ namespace C1.Win.SplitContainer
 			int dist = this._iPanelWidth;
 			int diff = screenDragPos.X - this._iStartSize;
 
-			if (this.Panel.ActualDock == PanelDockStyle.Left)
+			if (this.Panel.EffectiveDockStyle == PanelDockStyle.Left)
 			{
 				dist += diff;
 			}
@@ -725,7 +725,7 @@ namespace C1.Win.SplitContainer
 			// resize visible panel
 			if (Panel.KeepRelativeSize)
 			{
-				double ratio = (dist * 100.0 / Panel.AvailableLength);
+				double ratio = (dist * 100.0 / Panel.ContainerExtent);
 				if (sizeRatioProp != null)
 				{
 					sizeRatioProp.SetValue(Panel, ratio);
@@ -749,11 +749,11 @@ namespace C1.Win.SplitContainer
 
 			// distribute overflow to other panels
 			int diff = dist - _iPanelWidth;
-			int rest = Panel.AvailableLength - dist;
+			int rest = Panel.ContainerExtent - dist;
 
 			int splitWidth = sc.SplitterWidth;
 			int fixedLineWidth = sc.FixedLineWidth;
-			int collapsedSplitterWidth = sc.CollapsedSplitterWidth + fixedLineWidth;
+			int collapsedSplitterWidth = sc.SplitSectionWidth + fixedLineWidth;
 
 			var panels = sc.Panels;
 
@@ -776,7 +776,7 @@ namespace C1.Win.SplitContainer
 					// ignore collapsed panels
 					if (p.Collapsible)
 					{
-						if (p.IsWidthExpanded)
+						if (p.IsTopOrBottomDocked)
 						{
 							break;
 						}
@@ -784,7 +784,7 @@ namespace C1.Win.SplitContainer
 						rest -= collapsedSplitterWidth;
 					}
 				}
-				else if (p.IsWidthExpanded)
+				else if (p.IsTopOrBottomDocked)
 				{
 					break;
 				}

@@ -380,6 +380,15 @@ namespace C1.Win.SplitContainer
 			this.OnCloseButtonClick(System.EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Runs the close button: raises <see cref="CloseButtonClick"/> and hides the panel.
+		/// </summary>
+		internal void _DoHide()
+		{
+			this.RaiseCloseButtonClick();
+			this.Visible = false;
+		}
+
 		/// <exclude/>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -644,7 +653,7 @@ namespace C1.Win.SplitContainer
 				if (this.container != null)
 				{
 					if (this.IsTopOrBottomDocked && this.HasVisiblePrecedingPanel())
-						height += this.container.ScaledSplitterWidth;
+						height += this.container.SplitterWidth;
 
 					if (this.showHeaderText)
 						height += this.container.HeaderHeight;
@@ -743,7 +752,7 @@ namespace C1.Win.SplitContainer
 				// vertical extent.
 				int width = base.Width + this.borderWidth * 2;
 				if (this.container != null && this.IsHorizontallyDocked && this.HasVisiblePrecedingPanel())
-					width += this.container.ScaledSplitterWidth;
+					width += this.container.SplitterWidth;
 
 				return width;
 			}
@@ -1382,7 +1391,7 @@ namespace C1.Win.SplitContainer
 				C1SplitContainer nested = e.Control as C1SplitContainer;
 				if (nested != null)
 				{
-					if (nested.usingPanelStyles)
+					if (nested.DesignTime)
 					{
 						// Dock is set through its property descriptor so the change goes through
 						// the designer's change notifications like a user edit.
@@ -1513,7 +1522,7 @@ namespace C1.Win.SplitContainer
 				PanelDockStyle realDock = this.dockStyle;
 				if (realDock == PanelDockStyle.Left || realDock == PanelDockStyle.Right)
 				{
-					if (this.container != null && this.container.UIIsRight)
+					if (this.container != null && this.container.IsRightToLeft)
 					{
 						realDock = (realDock == PanelDockStyle.Left ? PanelDockStyle.Right : PanelDockStyle.Left);
 					}
@@ -1612,7 +1621,7 @@ namespace C1.Win.SplitContainer
 		private void PropagateStyleTo(SyncedProperty s, C1SplitContainer nested)
 		{
 			C1SplitContainer parentContainer = this.container;
-			bool usingPanelStyles = nested.usingPanelStyles;
+			bool usingPanelStyles = nested.DesignTime;
 
 			IComponentChangeService cService = null;
 			PropertyDescriptor nestedPropDesc;
@@ -2001,7 +2010,7 @@ namespace C1.Win.SplitContainer
 
 		private void PropagateOnAdd(C1SplitContainer nested)
 		{
-			bool usingPanelStyles = nested.usingPanelStyles;
+			bool usingPanelStyles = nested.DesignTime;
 
 			#region BackColor, ForeColor, Font initial values
 			bool backColor = false;
@@ -2075,7 +2084,7 @@ namespace C1.Win.SplitContainer
 		{
 			C1SplitContainer parentContainer = this.container;
 
-			if (!nested.usingPanelStyles)
+			if (!nested.DesignTime)
 			{
 				// Resetting BackColor, ForeColor and Font makes them ambient again, so they follow
 				// the panel rather than keeping a copied value.

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using C1.Framework;
 using C1.Win.SplitContainer.Localization;
 namespace C1.Win.SplitContainer {
 	#region CloseButtonStyle
@@ -122,6 +123,15 @@ namespace C1.Win.SplitContainer {
 			ResetImageColor();
 			_defImgInnerColor = normalInnerImageColor;
 			ResetInnerImageColor();
+		}
+
+		/// <summary>
+		/// The container given to Attach; null until the style is bound.
+		/// </summary>
+		internal C1SplitContainer Owner {
+			get {
+				return _cont;
+			}
 		}
 
 		internal void Attach(C1SplitContainer container, ButtonStyle style) {

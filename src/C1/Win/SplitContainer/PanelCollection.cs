@@ -88,10 +88,10 @@ namespace C1.Win.SplitContainer
 			if (panel == null)
 				throw new ArgumentNullException("panel");
 
-			// The panel is stored before its parent is set, so code run by _SetParent already
+			// The panel is stored before its parent is set, so code run by SetContainer already
 			// finds it in the collection.
 			base.InsertItem(index, panel);
-			panel._SetParent(_owner);
+			panel.SetContainer(_owner);
 			EnsureSited(panel);
 			RequestLayout();
 		}
@@ -109,11 +109,11 @@ namespace C1.Win.SplitContainer
 			// The replaced panel is detached from both the container and its control list before
 			// the new panel takes its slot.
 			C1SplitterPanel removedPanel = this.Items[index];
-			removedPanel._SetParent(null);
+			removedPanel.SetContainer(null);
 			_owner.Controls.Remove(removedPanel);
 
 			base.SetItem(index, panel);
-			panel._SetParent(_owner);
+			panel.SetContainer(_owner);
 			EnsureSited(panel);
 			RequestLayout();
 		}
@@ -127,7 +127,7 @@ namespace C1.Win.SplitContainer
 			// The panel is read before removal because the index is no longer valid afterwards.
 			C1SplitterPanel panel = this.Items[index];
 			base.RemoveItem(index);
-			panel._SetParent(null);
+			panel.SetContainer(null);
 			_owner.Controls.Remove(panel);
 			RequestLayout();
 		}
@@ -144,7 +144,7 @@ namespace C1.Win.SplitContainer
 			Items.CopyTo(array, 0);
 			base.ClearItems();
 			for (int i = 0; i < count; i++)
-				array[i]._SetParent(null);
+				array[i].SetContainer(null);
 		}
 
 		internal void RequestLayout()
