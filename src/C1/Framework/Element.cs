@@ -262,13 +262,6 @@ namespace C1.Framework
 			item.Parent = this.owner;
 		}
 
-		protected override void SetItem(int index, Element item)
-		{
-			this[index].Parent = null;
-			base.SetItem(index, item);
-			item.Parent = this.owner;
-		}
-
 		protected override void RemoveItem(int index)
 		{
 			this[index].Parent = null;
