@@ -431,12 +431,17 @@ namespace C1.Framework
 			Rectangle rc = this.ContentBounds;
 			int spacing = this.RenderStyle.ChildSpacing.Width;
 			int used = 0, count = 0, stretched = 0;
-			foreach (Element child in this.Children)
+			// Only a child with a size set is measured; the others share what is left.
+			Size[] sizes = new Size[this.Children.Count];
+			for (int i = 0; i < sizes.Length; i++)
 			{
+				Element child = this.Children[i];
 				if (!child.Visible)
 					continue;
+				if (child.HasWidth || child.HasHeight)
+					sizes[i] = child.GetWantedSize(g);
 				if (child.HasWidth)
-					used += child.GetWantedSize(g).Width;
+					used += sizes[i].Width;
 				else
 					stretched++;
 				count++;
@@ -446,14 +451,14 @@ namespace C1.Framework
 			used += spacing * (count - 1);
 			int rest = Math.Max(0, rc.Width - used);
 			int x = rc.X + (stretched == 0 ? rest / 2 : 0);
-			foreach (Element child in this.Children)
+			for (int i = 0; i < sizes.Length; i++)
 			{
+				Element child = this.Children[i];
 				if (!child.Visible)
 					continue;
-				Size size = child.GetWantedSize(g);
 				int w;
 				if (child.HasWidth)
-					w = size.Width;
+					w = sizes[i].Width;
 				else
 				{
 					w = rest / stretched;
@@ -461,7 +466,7 @@ namespace C1.Framework
 					stretched--;
 				}
 				w = Math.Max(0, Math.Min(w, rc.Right - x));
-				int h = child.HasHeight ? Math.Min(size.Height, rc.Height) : rc.Height;
+				int h = child.HasHeight ? Math.Min(sizes[i].Height, rc.Height) : rc.Height;
 				child.SetBounds(g, new Rectangle(x, rc.Y + (rc.Height - h) / 2, w, h));
 				x += w + spacing;
 			}

@@ -247,16 +247,15 @@ namespace C1.Framework
 					Bitmap bmp = new Bitmap(size, size);
 					for (int i = 0; i < size; i++)
 					{
-						for (int d = -1; d <= 1; d++)
+						for (int d = -1; d <= 1; d += 2)
 						{
 							if (i + d < 0 || i + d >= size)
 								continue;
-							Color c = d == 0 ? CloseImageInnerColor : CloseImageColor;
-							bmp.SetPixel(i + d, i, c);
-							bmp.SetPixel(size - 1 - i - d, i, c);
+							bmp.SetPixel(i + d, i, CloseImageColor);
+							bmp.SetPixel(size - 1 - i - d, i, CloseImageColor);
 						}
 					}
-					// The centre line wins where the two strokes cross.
+					// The centre line is drawn last, so it wins where the two strokes cross.
 					for (int i = 0; i < size; i++)
 					{
 						bmp.SetPixel(i, i, CloseImageInnerColor);
