@@ -32,11 +32,10 @@ internal class VisualStylePreset
         VisualStylePreset table;
 
         table = new VisualStylePreset(VisualStyle.System);
-        // Snapshots the system colours at type initialisation as plain ARGB values. Because Color
-        // equality also compares known-colour state, a container set to SystemColors.Control does
-        // not equal this value.
-        table._backColor = Color.FromArgb(SystemColors.Control.ToArgb());
-        table._foreColor = Color.FromArgb(SystemColors.ControlText.ToArgb());
+        // Known system colours, so they match a container's default colours and follow later
+        // theme changes.
+        table._backColor = SystemColors.Control;
+        table._foreColor = SystemColors.ControlText;
         table._tooltipBackColor = ToolTipGradient.None;
         table._collapsingAreaColor = StyleSet.SystemCollapsingAreaColor;
         table._collapsingCueColor = StyleSet.SystemCollapsingCueColor;

@@ -16,8 +16,10 @@ namespace C1.Win.SplitContainer.Tests
 			using (Fixture f = new Fixture(300, 300, top, last))
 			{
 				int strip = f.Container.SplitSectionWidth;
+				Assert.False(top.Collapsed);
 				f.Container.ClickAt(Fixture.Center(Fixture.Find<CollapsingHandlePanel>(top.LayoutHostInstance)));
 				Assert.False(top.Visible);
+				Assert.True(top.Collapsed);
 				Assert.Equal(new Rectangle(1, 1, 298, strip), top.LayoutHostInstance.Bounds);
 				Assert.IsType<FixedLinePanel>(f.Root.Children[1]);
 				Assert.Equal(1 + strip + 1, last.LayoutHostInstance.Bounds.Y);
@@ -27,6 +29,9 @@ namespace C1.Win.SplitContainer.Tests
 				Assert.True(top.Visible);
 				Assert.Equal(80, top.LayoutHostInstance.Height);
 				Assert.Equal(80 - strip, top.Bounds.Height);
+
+				top.Collapsed = true;
+				Assert.False(top.Visible);
 			}
 		}
 

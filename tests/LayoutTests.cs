@@ -187,6 +187,11 @@ namespace C1.Win.SplitContainer.Tests
 				Assert.Equal(new[] { d }, f.Container.Panels);
 				Assert.Single(f.Root.Children);
 
+				f.Container.Panels.Clear();
+				Assert.Empty(f.Container.Controls);
+				Assert.Empty(f.Root.Children);
+
+				f.Container.Panels.Add(d);
 				f.Container.Panels.Clear(true);
 				Assert.True(d.IsDisposed);
 				Assert.Empty(f.Container.Controls);

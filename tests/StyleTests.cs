@@ -17,6 +17,7 @@ namespace C1.Win.SplitContainer.Tests
 		{
 			using (C1SplitContainer c = new C1SplitContainer())
 			{
+				Assert.Equal(VisualStyle.System, c.VisualStyle);
 				c.VisualStyle = VisualStyle.Office2010Blue;
 				Assert.Equal(Color.FromArgb(255, 207, 221, 238), c.BackColor);
 				Assert.Equal(Color.FromArgb(255, 145, 166, 194), c.SplitterColor);
@@ -26,6 +27,7 @@ namespace C1.Win.SplitContainer.Tests
 				Assert.Equal(VisualStyle.Custom, c.VisualStyle);
 				c.VisualStyle = VisualStyle.System;
 				Assert.Equal(VisualStyle.System, c.VisualStyle);
+				Assert.Equal(SystemColors.Control, c.BackColor);
 			}
 		}
 

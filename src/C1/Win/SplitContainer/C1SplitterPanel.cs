@@ -394,8 +394,8 @@ namespace C1.Win.SplitContainer
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public bool Collapsed
 		{
-			get { return this.adWasVisible; }
-			set { base.Visible = value; }
+			get { return !this.adWasVisible; }
+			set { base.Visible = !value; }
 		}
 
 		/// <summary>

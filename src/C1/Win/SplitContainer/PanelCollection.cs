@@ -137,14 +137,18 @@ namespace C1.Win.SplitContainer
 		/// </summary>
 		protected override void ClearItems()
 		{
-			// Detaching happens after the list is emptied; unlike RemoveItem, panels stay in the
-			// owner's control list and no layout is requested.
+			// Detaching happens after the list is emptied; as in RemoveItem, panels leave the
+			// owner's control list and layout is requested.
 			int count = Items.Count;
 			C1SplitterPanel[] array = (C1SplitterPanel[])Array.CreateInstance(typeof(C1SplitterPanel), count);
 			Items.CopyTo(array, 0);
 			base.ClearItems();
 			for (int i = 0; i < count; i++)
+			{
 				array[i].SetContainer(null);
+				_owner.Controls.Remove(array[i]);
+			}
+			RequestLayout();
 		}
 
 		internal void RequestLayout()
