@@ -94,8 +94,13 @@ internal class HeaderPanel : DockPanel
 
 		// initialize the header area
 		style = styles[ScStyles.PanelTextCell].Clone();
-		// The top-right corner is rounded only when no close button sits to its right.
-		style.Corners = new C1.Framework.Corners(container.Corners, _panel.ShowCloseButton ? 0 : container.Corners, 0, 0);
+		// The top corner beside the close button (right, or left in right to left layout) is
+		// rounded only when no close button sits there.
+		int btnCorner = _panel.ShowCloseButton ? 0 : container.Corners;
+		if (container.IsRightToLeft)
+			style.Corners = new C1.Framework.Corners(btnCorner, container.Corners, 0, 0);
+		else
+			style.Corners = new C1.Framework.Corners(container.Corners, btnCorner, 0, 0);
 		switch (ta)
 		{
 			case PanelTextAlign.Left:
@@ -128,7 +133,7 @@ internal class HeaderPanel : DockPanel
 
 		// initialize close button area
 		style = styles[ScStyles.CloseButtonCell].Clone();
-		if (RightToLeft)
+		if (container.IsRightToLeft)
 			style.Corners = new C1.Framework.Corners(container.Corners, 0, 0, 0);
 		else
 			style.Corners = new C1.Framework.Corners(0, container.Corners, 0, 0);
@@ -256,13 +261,21 @@ internal class HeaderContentPanel : RowPanel, EllipsisController, IToolTipElemen
 	public override void RenderContent(Graphics g, Rectangle rcContent)
 	{
 		base.RenderContent(g, rcContent);
-		Region oldClip = g.Clip;
-		g.IntersectClip(rcContent);
-		DrawHeaderEventArgs ea = new DrawHeaderEventArgs(g, rcContent);
-		_panel.RaiseDrawHeader(ea);
-		// When a DrawHeader handler sets Finished, the default header text is not drawn.
-		_handled = ea.Finished;
-		g.Clip = oldClip;
+		using (Region oldClip = g.Clip)
+		{
+			g.IntersectClip(rcContent);
+			try
+			{
+				DrawHeaderEventArgs ea = new DrawHeaderEventArgs(g, rcContent);
+				_panel.RaiseDrawHeader(ea);
+				// When a DrawHeader handler sets Finished, the default header text is not drawn.
+				_handled = ea.Finished;
+			}
+			finally
+			{
+				g.Clip = oldClip;
+			}
+		}
 	}
 	public override void RenderChildren(Graphics g, Rectangle rcContent)
 	{

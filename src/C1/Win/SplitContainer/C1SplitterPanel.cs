@@ -1096,7 +1096,7 @@ namespace C1.Win.SplitContainer
 				{
 					this.headerButtonBackColor = value;
 
-					if (this.container != null && this.container.LineBelowHeader)
+					if (this.container != null)
 						this.Adjust();
 				}
 			}
