@@ -361,7 +361,7 @@ internal class CloseButtonElement : ButtonElement, IToolTipElement
 	}
 }
 
-internal class PanelHost2 : DockPanel
+internal class PanelHost : DockPanel
 {
 	private C1SplitterPanel _panel;
 	private DockPanel _content;
@@ -369,7 +369,7 @@ internal class PanelHost2 : DockPanel
 	private CollapsingAreaPanel _collapsingArea;
 	private HeaderPanel _header;
 
-	internal PanelHost2(C1SplitterPanel panel)
+	internal PanelHost(C1SplitterPanel panel)
 		: base()
 	{
 		_panel = panel;

@@ -136,12 +136,12 @@ internal class SplitContainerLayout : BasePanel
 
         foreach (Element elem in Children)
         {
-            PanelHost2 host;
+            PanelHost host;
             SplitterElement splt;
             FixedLinePanel fixedline;
 
             // Only elements owned by this container are restyled.
-            if ((host = elem as PanelHost2) != null && host.Panel.SplitContainer == container)
+            if ((host = elem as PanelHost) != null && host.Panel.SplitContainer == container)
                 host.ApplyStyle(vs);
             else if ((splt = elem as SplitterElement) != null && splt.Panel.SplitContainer == container)
                 splt.ApplyStyle(vs);
@@ -188,8 +188,8 @@ internal class SplitContainerLayout : BasePanel
             Rectangle rect = new Rectangle(left, top, 0, 0);
 
             // adjust rect
-            PanelHost2 host;
-            if ((host = displayElem as PanelHost2) != null)
+            PanelHost host;
+            if ((host = displayElem as PanelHost) != null)
             {
                 lastPanel = host.Panel;
 

@@ -41,7 +41,7 @@ namespace C1.Win.SplitContainer
 			MethodShouldSerializeFont = typeof(Control).GetMethod("ShouldSerializeFont", BindingFlags.NonPublic | BindingFlags.Instance);
 		}
 
-		private PanelHost2 element;
+		private PanelHost element;
 		private CloseButtonStyle closeButtonStyle = new CloseButtonStyle();
 				
 		private C1SplitContainer container;
@@ -94,7 +94,7 @@ namespace C1.Win.SplitContainer
 		/// </summary>
 		public C1SplitterPanel()
 		{
-			this.element = new PanelHost2(this);
+			this.element = new PanelHost(this);
 
 			//Initialize control style
 			this.SetStyle(ControlStyles.Selectable, false);
@@ -1473,7 +1473,7 @@ namespace C1.Win.SplitContainer
 			}
 		}
 
-		internal PanelHost2 LayoutHostInstance
+		internal PanelHost LayoutHostInstance
 		{
 			get
 			{
