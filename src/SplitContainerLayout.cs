@@ -169,7 +169,7 @@ internal class SplitContainerLayout : BasePanel
         _totWidth = container.Width - borderWidth * 2;
         _totHeight = container.Height - borderWidth * 2;
 
-        // Must run before placement, because it fills LayoutIndex, the size of each panel along
+        // Must run before placement, because it fills LayoutSize, the size of each panel along
         // its dock axis.
         AdjustAllLayout();
 
@@ -251,7 +251,7 @@ internal class SplitContainerLayout : BasePanel
                                 // ContainerExtent is the room left for this panel minus its own
                                 // separator, never below 0.
                                 containerExtent = Math.Max(availHeight - separatorWidth, 0);
-                                rect.Height = lastPanel.LayoutIndex;
+                                rect.Height = lastPanel.LayoutSize;
                                 rect.Width = availWidth;
 
                                 availHeight -= rect.Height;
@@ -266,7 +266,7 @@ internal class SplitContainerLayout : BasePanel
                         case PanelDockStyle.Bottom:
                             {
                                 containerExtent = Math.Max(availHeight - separatorWidth, 0);
-                                rect.Height = lastPanel.LayoutIndex;
+                                rect.Height = lastPanel.LayoutSize;
                                 rect.Y = top + availHeight - rect.Height;
                                 rect.Width = availWidth;
 
@@ -279,7 +279,7 @@ internal class SplitContainerLayout : BasePanel
                         case PanelDockStyle.Left:
                             {
                                 containerExtent = Math.Max(availWidth - separatorWidth, 0);
-                                rect.Width = lastPanel.LayoutIndex;
+                                rect.Width = lastPanel.LayoutSize;
                                 rect.Height = availHeight;
 
                                 availWidth -= rect.Width;
@@ -292,7 +292,7 @@ internal class SplitContainerLayout : BasePanel
                         case PanelDockStyle.Right:
                             {
                                 containerExtent = Math.Max(availWidth - separatorWidth, 0);
-                                rect.Width = lastPanel.LayoutIndex;
+                                rect.Width = lastPanel.LayoutSize;
                                 rect.X = left + availWidth - rect.Width;
                                 rect.Height = availHeight;
 
@@ -383,8 +383,8 @@ internal class SplitContainerLayout : BasePanel
     }
 
     /// <summary>
-    /// Computes LayoutIndex for each panel before the last visible one. During the pass,
-    /// CachedHeight holds a panel's size above its minimum that could be given up. CachedWidth
+    /// Computes LayoutSize for each panel before the last visible one. During the pass,
+    /// ExcessSize holds a panel's size above its minimum that could be given up. ReclaimedSize
     /// holds the amount actually taken from it.
     /// </summary>
     private void AdjustAllLayout()
@@ -393,13 +393,13 @@ internal class SplitContainerLayout : BasePanel
         PanelCollection panels = _sc.Panels;
         int lastIndex = panels.Count - 1;
 
-        // Trailing hidden panels and the last visible panel get LayoutIndex 0. The last panel is
+        // Trailing hidden panels and the last visible panel get LayoutSize 0. The last panel is
         // sized later from what remains.
         for (; lastIndex >= 0; --lastIndex)
         {
             C1SplitterPanel panel = panels[lastIndex];
 
-            panel.LayoutIndex = 0;
+            panel.LayoutSize = 0;
             if (panel.Visible)
                 break;
         }
@@ -418,7 +418,7 @@ internal class SplitContainerLayout : BasePanel
             if (!panel.Visible)
             {
                 // default size - not visible
-                panel.LayoutIndex = 0;
+                panel.LayoutSize = 0;
 
                 // A hidden collapsible panel still uses a strip plus a fixed line on its dock
                 // axis.
@@ -446,7 +446,7 @@ internal class SplitContainerLayout : BasePanel
                 continue;
             }
 
-            panel.CachedWidth = 0;
+            panel.ReclaimedSize = 0;
             int barWidth = panel.Resizable ? _splitterWidth : _fixedLineWidth;
 
             if (panel.IsTopOrBottomDocked)
@@ -485,7 +485,7 @@ internal class SplitContainerLayout : BasePanel
                 // Only panels above their minimum can later give up space.
                 if (sizeOffset > 0)
                 {
-                    panel.CachedHeight = sizeOffset;
+                    panel.ExcessSize = sizeOffset;
                     Insert(_percentSizePanelsH, panel);
                 }
                 else if (sizeOffset < 0)
@@ -495,7 +495,7 @@ internal class SplitContainerLayout : BasePanel
                     tmpAvail = Math.Max(tmpAvail + sizeOffset, 0);
                 }
 
-                panel.LayoutIndex = tmpAvail;
+                panel.LayoutSize = tmpAvail;
                 // The panel's own size and bar are subtracted here. The Adjust* methods re-sum
                 // only the panels before it.
                 _totAvailableHeight -= tmpAvail + barWidth;
@@ -532,9 +532,9 @@ internal class SplitContainerLayout : BasePanel
                 sizeOffset = tmpAvail - panel.MinWidth; // adjust with min
                 if (sizeOffset > 0)
                 {
-                    // The width list also keeps its excess in CachedHeight, because
+                    // The width list also keeps its excess in ExcessSize, because
                     // AdjustPercentSize reads only that field.
-                    panel.CachedHeight = sizeOffset;
+                    panel.ExcessSize = sizeOffset;
                     Insert(_percentSizePanelsW, panel);
                 }
                 else if (sizeOffset < 0)
@@ -543,7 +543,7 @@ internal class SplitContainerLayout : BasePanel
                     tmpAvail = Math.Max(tmpAvail + sizeOffset, 0);
                 }
 
-                panel.LayoutIndex = tmpAvail;
+                panel.LayoutSize = tmpAvail;
                 _totAvailableWidth -= tmpAvail + barWidth;
             }
         }
@@ -571,11 +571,11 @@ internal class SplitContainerLayout : BasePanel
         // order and the smallest excess stays at the end.
         int low = 0;
         int high = lstPanel.Count;
-        int size = panel.CachedHeight;
+        int size = panel.ExcessSize;
         while (low < high)
         {
             int mid = (low + high) >> 1;
-            if (lstPanel[mid].CachedHeight >= size)
+            if (lstPanel[mid].ExcessSize >= size)
                 low = mid + 1;
             else
                 high = mid;
@@ -597,7 +597,7 @@ internal class SplitContainerLayout : BasePanel
         while (count > 0 && available > 0)
         {
             C1SplitterPanel p = lstPanel[count - 1];
-            int realSize = p.CachedHeight;
+            int realSize = p.ExcessSize;
 
             int avg = available / count;
 
@@ -606,8 +606,8 @@ internal class SplitContainerLayout : BasePanel
             {
                 // Excess runs in descending order, so the end always holds the smallest.
                 --count;
-                p.CachedWidth = realSize;
-                p.CachedHeight = 0;
+                p.ReclaimedSize = realSize;
+                p.ExcessSize = 0;
                 result += realSize;
                 available -= realSize;
                 lstPanel.RemoveAt(count);
@@ -621,8 +621,8 @@ internal class SplitContainerLayout : BasePanel
                     for (int i = 0; i < count; i++)
                     {
                         p = lstPanel[i];
-                        p.CachedWidth = avg;
-                        p.CachedHeight -= avg;
+                        p.ReclaimedSize = avg;
+                        p.ExcessSize -= avg;
                     }
 
                     available -= avg * count;
@@ -633,8 +633,8 @@ internal class SplitContainerLayout : BasePanel
                 for (int i = 1; i <= available; i++)
                 {
                     p = lstPanel[count - i];
-                    p.CachedWidth += 1;
-                    if (--p.CachedHeight == 0)
+                    p.ReclaimedSize += 1;
+                    if (--p.ExcessSize == 0)
                         lstPanel.RemoveAt(count - i);
                 }
 
@@ -654,7 +654,7 @@ internal class SplitContainerLayout : BasePanel
         if (decrement > 0)
         {
             // Available height is re-summed from the total over the panels before idxSep only,
-            // applying each cut to LayoutIndex.
+            // applying each cut to LayoutSize.
             _totAvailableHeight = _totHeight;
 
             PanelCollection panels = _sc.Panels;
@@ -666,13 +666,13 @@ internal class SplitContainerLayout : BasePanel
 
                 if (p.Visible)
                 {
-                    int realSize = p.LayoutIndex;
-                    // CachedWidth is cleared after use so a cut is never applied twice.
-                    if (p.CachedWidth > 0)
+                    int realSize = p.LayoutSize;
+                    // ReclaimedSize is cleared after use so a cut is never applied twice.
+                    if (p.ReclaimedSize > 0)
                     {
-                        realSize -= p.CachedWidth;
-                        p.CachedWidth = 0;
-                        p.LayoutIndex = realSize;
+                        realSize -= p.ReclaimedSize;
+                        p.ReclaimedSize = 0;
+                        p.LayoutSize = realSize;
                     }
                     _totAvailableHeight -= realSize + (p.Resizable ? _splitterWidth : _fixedLineWidth);
                 }
@@ -701,12 +701,12 @@ internal class SplitContainerLayout : BasePanel
 
                 if (p.Visible)
                 {
-                    int realSize = p.LayoutIndex;
-                    if (p.CachedWidth > 0)
+                    int realSize = p.LayoutSize;
+                    if (p.ReclaimedSize > 0)
                     {
-                        realSize -= p.CachedWidth;
-                        p.CachedWidth = 0;
-                        p.LayoutIndex = realSize;
+                        realSize -= p.ReclaimedSize;
+                        p.ReclaimedSize = 0;
+                        p.LayoutSize = realSize;
                     }
                     _totAvailableWidth -= realSize + (p.Resizable ? _splitterWidth : _fixedLineWidth);
                 }

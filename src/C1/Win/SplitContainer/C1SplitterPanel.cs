@@ -56,34 +56,34 @@ namespace C1.Win.SplitContainer
 		/// <summary>
 		/// These defaults must match ResetHeight/ResetWidth and the ShouldSerialize tests.
 		/// </summary>
-		private int feedbackHeight = 100;
-		private int feedbackWidth = 200;
+		private int requestedHeight = 100;
+		private int requestedWidth = 200;
 		private int minHeight = 40;
 		private int minWidth = 40;
 		private string collapsedToolTip = string.Empty;
 		private string collapsingToolTip = string.Empty;
 		private string closeButtonToolTip = string.Empty;
 
-		private int cachedHeight = 0;
-		private int cachedWidth = 0;
+		private int excessSize = 0;
+		private int reclaimedSize = 0;
 		/// <summary>
 		/// 0 means the available length is unknown, and ratio/pixel conversions are skipped until
 		/// it is set.
 		/// </summary>
 		private int containerExtent = 0;
-		private int index = 0;
+		private int layoutSize = 0;
 		private bool collapsible = false;
 		private bool showCloseButton = false;
 		/// <summary>
 		/// This flag is shared by the Height, Width and SizeRatio setters to stop them calling each
 		/// other in a loop.
 		/// </summary>
-		private bool updatingHeight = false;
+		private bool updatingSize = false;
 		private bool keepRelativeSize = true;
 		private bool showHeaderText = false;
 		private bool resizeWhileDragging = false;
 		private bool resizable = true;
-		private bool adWasVisible;
+		private bool wasVisible;
 
 		#endregion
 
@@ -106,7 +106,7 @@ namespace C1.Win.SplitContainer
 			base.TabStop = false;
 
 			// This seeds the visibility state that Collapsed reports.
-			this.adWasVisible = this.Visible;
+			this.wasVisible = this.Visible;
 		}
 
 		/// <summary>
@@ -394,7 +394,7 @@ namespace C1.Win.SplitContainer
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public bool Collapsed
 		{
-			get { return !this.adWasVisible; }
+			get { return !this.wasVisible; }
 			set { base.Visible = !value; }
 		}
 
@@ -507,22 +507,22 @@ namespace C1.Win.SplitContainer
 					if (!this.IsLayoutSuspended)
 					{
 
-						// updatingHeight breaks the cycle between SizeRatio and Height/Width. Each
+						// updatingSize breaks the cycle between SizeRatio and Height/Width. Each
 						// of those setters writes the other, and each skips its own conversion
 						// while the flag is set. A containerExtent of 0 means the available length
 						// is not known yet, so no pixel size is derived.
-						if (!this.updatingHeight && this.containerExtent > 0)
+						if (!this.updatingSize && this.containerExtent > 0)
 						{
-							this.updatingHeight = true;
+							this.updatingSize = true;
 							// The ratio is a percentage of containerExtent. For example, 25 with
 							// an extent of 800 gives a height or width of 200.
-							int newHeight = (int)Math.Round(value * this.containerExtent * 0.01);
+							int newSize = (int)Math.Round(value * this.containerExtent * 0.01);
 							if (this.IsTopOrBottomDocked)
-								this.Height = newHeight;
+								this.Height = newSize;
 							else
-								this.Width = newHeight;
+								this.Width = newSize;
 
-							this.updatingHeight = false;
+							this.updatingSize = false;
 						}
 
 						if (this.keepRelativeSize)
@@ -597,7 +597,7 @@ namespace C1.Win.SplitContainer
 							// -1 can never equal a clamped value, which is at least 0. This forces
 							// the Height setter below to store the current pixel height and lay
 							// out, even when the requested height already matched it.
-							this.feedbackHeight = -1;
+							this.requestedHeight = -1;
 							this.Height = currentHeight;
 						}
 						else
@@ -607,7 +607,7 @@ namespace C1.Win.SplitContainer
 							this.keepRelativeSize = false;
 							// Same as the vertical case: -1 defeats the Width setter's equality
 							// check, so the current width is committed as the absolute size.
-							this.feedbackWidth = -1;
+							this.requestedWidth = -1;
 							this.Width = currentWidth;
 						}
 					}
@@ -672,22 +672,22 @@ namespace C1.Win.SplitContainer
 				if (value < this.minHeight && !this.IsLayoutSuspended)
 					value = this.minHeight;
 
-				if (this.feedbackHeight != value)
+				if (this.requestedHeight != value)
 				{
-					this.feedbackHeight = value;
+					this.requestedHeight = value;
 
 					if (!this.IsLayoutSuspended)
 					{
 						if (this.IsTopOrBottomDocked)
 						{
-							if (!this.updatingHeight && this.containerExtent > 0)
+							if (!this.updatingSize && this.containerExtent > 0)
 							{
-								this.updatingHeight = true;
+								this.updatingSize = true;
 								// Pixels are turned back into a percentage of the container
 								// extent. For example, 200 in an extent of 800 gives 25. The guard
 								// stops the SizeRatio setter from writing Height again.
 								this.SizeRatio = ((double)value * 100.0) / (double)this.containerExtent;
-								this.updatingHeight = false;
+								this.updatingSize = false;
 							}
 
 							// With KeepRelativeSize on, the SizeRatio assignment above has already
@@ -707,7 +707,7 @@ namespace C1.Win.SplitContainer
 		{
 			// Top- or bottom-docked panels always persist their height, even at the default of
 			// 100, because that height drives their layout.
-			return this.feedbackHeight != 100 || this.IsTopOrBottomDocked;
+			return this.requestedHeight != 100 || this.IsTopOrBottomDocked;
 		}
 
 		/// <exclude/>
@@ -727,11 +727,11 @@ namespace C1.Win.SplitContainer
 					if (this.keepRelativeSize && this.containerExtent > 0)
 						return this.element.Height;
 					else
-						return this.feedbackHeight;
+						return this.requestedHeight;
 				}
 				else
 				{
-					return this.feedbackHeight;
+					return this.requestedHeight;
 				}
 			}
 		}
@@ -764,19 +764,19 @@ namespace C1.Win.SplitContainer
 				if (value < this.minWidth && !this.IsLayoutSuspended)
 					value = this.minWidth;
 
-				if (this.feedbackWidth != value)
+				if (this.requestedWidth != value)
 				{
-					this.feedbackWidth = value;
+					this.requestedWidth = value;
 
 					if (!this.IsLayoutSuspended)
 					{
 						if (this.IsHorizontallyDocked)
 						{
-							if (!this.updatingHeight && this.containerExtent > 0)
+							if (!this.updatingSize && this.containerExtent > 0)
 							{
-								this.updatingHeight = true;
+								this.updatingSize = true;
 								this.SizeRatio = ((double)value * 100.0) / (double)this.containerExtent;
-								this.updatingHeight = false;
+								this.updatingSize = false;
 							}
 
 							if (!this.keepRelativeSize)
@@ -792,7 +792,7 @@ namespace C1.Win.SplitContainer
 		protected bool ShouldSerializeWidth()
 		{
 			// Left- or right-docked panels always persist their width, even at the default of 200.
-			return this.feedbackWidth != 200 || this.IsHorizontallyDocked;
+			return this.requestedWidth != 200 || this.IsHorizontallyDocked;
 		}
 
 		/// <exclude/>
@@ -810,11 +810,11 @@ namespace C1.Win.SplitContainer
 					if (this.keepRelativeSize && this.containerExtent > 0)
 						return this.element.Width;
 					else
-						return this.feedbackWidth;
+						return this.requestedWidth;
 				}
 				else
 				{
-					return this.feedbackWidth;
+					return this.requestedWidth;
 				}
 			}
 		}
@@ -904,10 +904,10 @@ namespace C1.Win.SplitContainer
 					// The local holds the header state from before this change. A header appearing
 					// or disappearing changes the panel's height, so it needs a full layout. A
 					// caption edit that keeps the header only needs a repaint.
-					bool showLineBelowHeader = this.showHeaderText;
+					bool hadHeader = this.showHeaderText;
 					this.showHeaderText = value.Length > 0;
 
-					if (showLineBelowHeader ^ this.showHeaderText)
+					if (hadHeader ^ this.showHeaderText)
 						this.DoLayout();
 					else
 						this.Adjust();
@@ -1364,7 +1364,7 @@ namespace C1.Win.SplitContainer
 			// Layout runs first, then the actual visibility is recorded for Collapsed.
 			base.OnVisibleChanged(e);
 			this.DoLayout();
-			this.adWasVisible = this.Visible;
+			this.wasVisible = this.Visible;
 		}
 
 		/// <exclude/>
@@ -1374,7 +1374,7 @@ namespace C1.Win.SplitContainer
 			// is hidden.
 			base.SetVisibleCore(value);
 
-			this.adWasVisible = value;
+			this.wasVisible = value;
 		}
 		#endregion
 
@@ -1401,7 +1401,7 @@ namespace C1.Win.SplitContainer
 					}
 					else
 					{
-						// A nested container that is not using panel styles only inherits the
+						// A nested container outside a designer only inherits the
 						// panel's styles when it already fills the panel.
 						if (nested.Dock == DockStyle.Fill)
 							this.Restore(nested);
@@ -1531,16 +1531,16 @@ namespace C1.Win.SplitContainer
 			}
 		}
 
-		internal int CachedHeight
+		internal int ExcessSize
 		{
-			get { return this.cachedHeight; }
-			set { this.cachedHeight = value; }
+			get { return this.excessSize; }
+			set { this.excessSize = value; }
 		}
 
-		internal int CachedWidth
+		internal int ReclaimedSize
 		{
-			get { return this.cachedWidth; }
-			set { this.cachedWidth = value; }
+			get { return this.reclaimedSize; }
+			set { this.reclaimedSize = value; }
 		}
 
 		internal int ContainerExtent
@@ -1549,10 +1549,10 @@ namespace C1.Win.SplitContainer
 			set { this.containerExtent = value; }
 		}
 
-		internal int LayoutIndex
+		internal int LayoutSize
 		{
-			get { return this.index; }
-			set { this.index = value; }
+			get { return this.layoutSize; }
+			set { this.layoutSize = value; }
 		}
 
 		internal bool HasVisiblePrecedingPanel()
@@ -1621,7 +1621,7 @@ namespace C1.Win.SplitContainer
 		private void PropagateStyleTo(SyncedProperty s, C1SplitContainer nested)
 		{
 			C1SplitContainer parentContainer = this.container;
-			bool usingPanelStyles = nested.DesignTime;
+			bool designTime = nested.DesignTime;
 
 			IComponentChangeService cService = null;
 			PropertyDescriptor nestedPropDesc;
@@ -1629,9 +1629,9 @@ namespace C1.Win.SplitContainer
 			switch (s)
 			{
 				case SyncedProperty.BackColor:
-					// The designer change service is only looked up for nested containers that use
-					// panel styles. Without it, the reset happens with no change notification.
-					if (usingPanelStyles)
+					// The designer change service is only looked up for nested containers on a
+					// design surface. Without it, the reset happens with no change notification.
+					if (designTime)
 						cService = (IComponentChangeService)nested.Site.GetService(typeof(IComponentChangeService));
 
 					if (cService == null)
@@ -1650,7 +1650,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.ForeColor:
-					if (usingPanelStyles)
+					if (designTime)
 						cService = (IComponentChangeService)nested.Site.GetService(typeof(IComponentChangeService));
 
 					if (cService == null)
@@ -1667,7 +1667,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.Font:
-					if (usingPanelStyles)
+					if (designTime)
 						cService = (IComponentChangeService)nested.Site.GetService(typeof(IComponentChangeService));
 
 					if (cService == null)
@@ -1684,7 +1684,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.BoldHeaderFont:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.BoldHeaderFont = parentContainer.BoldHeaderFont;
 					}
@@ -1696,7 +1696,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.BorderColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.BorderColor = parentContainer.BorderColor;
 					}
@@ -1708,7 +1708,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.CloseButtonToolTip:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.CloseButtonToolTip = parentContainer.CloseButtonToolTip;
 					}
@@ -1720,7 +1720,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.CollapsedToolTip:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.CollapsedToolTip = parentContainer.CollapsedToolTip;
 					}
@@ -1732,7 +1732,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.CollapsingAreaColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.CollapsingAreaColor = parentContainer.CollapsingAreaColor;
 					}
@@ -1744,7 +1744,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.CollapsingCueColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.CollapsingCueColor = parentContainer.CollapsingCueColor;
 					}
@@ -1756,7 +1756,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.CollapsingToolTip:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.CollapsingToolTip = parentContainer.CollapsingToolTip;
 					}
@@ -1768,7 +1768,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.EnlargeCollapsingHandle:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.EnlargeCollapsingHandle = parentContainer.EnlargeCollapsingHandle;
 					}
@@ -1780,7 +1780,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.FixedLineColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.FixedLineColor = parentContainer.FixedLineColor;
 					}
@@ -1792,7 +1792,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.FixedLineWidth:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.FixedLineWidth = parentContainer.FixedLineWidth;
 					}
@@ -1804,7 +1804,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.HeaderBackColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						// Header colours pass on the panel's effective value, which falls back to
 						// the container's. The other synced properties are copied straight from
@@ -1819,7 +1819,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.HeaderForeColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.HeaderForeColor = this.GetEffectiveHeaderForeColor();
 					}
@@ -1831,7 +1831,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.HeaderHeight:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.HeaderHeight = parentContainer.HeaderHeight;
 					}
@@ -1843,7 +1843,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.HeaderLineWidth:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.HeaderLineWidth = parentContainer.HeaderLineWidth;
 					}
@@ -1855,7 +1855,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.HeaderTextOffset:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.HeaderTextOffset = parentContainer.HeaderTextOffset;
 					}
@@ -1867,7 +1867,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.LineBelowHeader:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.LineBelowHeader = parentContainer.LineBelowHeader;
 					}
@@ -1879,7 +1879,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.SplitterColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.SplitterColor = parentContainer.SplitterColor;
 					}
@@ -1891,7 +1891,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.SplitterMovingColor:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.SplitterMovingColor = parentContainer.SplitterMovingColor;
 					}
@@ -1903,7 +1903,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.SplitterMovingOpacity:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.SplitterMovingOpacity = parentContainer.SplitterMovingOpacity;
 					}
@@ -1915,7 +1915,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.SplitterWidth:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.SplitterWidth = parentContainer.SplitterWidth;
 					}
@@ -1927,7 +1927,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.ToolTipGradient:
-					if (!usingPanelStyles)
+					if (!designTime)
 					{
 						nested.ToolTipGradient = parentContainer.ToolTipGradient;
 					}
@@ -1973,7 +1973,7 @@ namespace C1.Win.SplitContainer
 					return;
 
 				case SyncedProperty.UseSizingCursor:
-					if (!usingPanelStyles)
+					if (!designTime)
 						nested.UseSizingCursor = parentContainer.UseSizingCursor;
 					else
 					{
@@ -2010,7 +2010,7 @@ namespace C1.Win.SplitContainer
 
 		private void PropagateOnAdd(C1SplitContainer nested)
 		{
-			bool usingPanelStyles = nested.DesignTime;
+			bool designTime = nested.DesignTime;
 
 			#region BackColor, ForeColor, Font initial values
 			bool backColor = false;
@@ -2030,7 +2030,7 @@ namespace C1.Win.SplitContainer
 				if (!(bool)MethodShouldSerializeFont.Invoke(nested, null))
 					font = true;
 
-			if (!usingPanelStyles)
+			if (!designTime)
 			{
 				if (backColor)
 					nested.BackColor = this.container.BackColor;
@@ -2048,7 +2048,7 @@ namespace C1.Win.SplitContainer
 				if (font)
 					TypeDescriptor.GetProperties(nested)["Font"].SetValue(nested, this.container.Font);
 
-				// Nested containers that use panel styles stop following the parent visual style,
+				// Nested containers on a design surface stop following the parent visual style,
 				// so the copied colours stay in effect.
 				TypeDescriptor.GetProperties(nested)["UseParentVisualStyle"].SetValue(nested, false);
 			}
@@ -2078,7 +2078,7 @@ namespace C1.Win.SplitContainer
 
 		/// <summary>
 		/// Copies the container's look onto a nested container. Direct setters are used when the
-		/// nested container does not use panel styles; property descriptors are used when it does.
+		/// nested container is not on a design surface; property descriptors are used when it is.
 		/// </summary>
 		private void Restore(C1SplitContainer nested)
 		{
