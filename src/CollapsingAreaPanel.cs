@@ -95,16 +95,16 @@ internal class CollapsingHandlePanel : RowPanel, IToolTipElement
 			case PanelDockStyle.Left:
 				// The image depends on both the dock side and the collapsed state; each side has a
 				// separate image for the collapsed form.
-				image = collapsed ? sc.mgc_LeftVH : sc.mgc_LeftH;
+				image = collapsed ? sc.LeftCollapsedHandleImage : sc.LeftHandleImage;
 				break;
 			case PanelDockStyle.Right:
-				image = collapsed ? sc.mgc_RightVH : sc.mgc_RightH;
+				image = collapsed ? sc.RightCollapsedHandleImage : sc.RightHandleImage;
 				break;
 			case PanelDockStyle.Top:
-				image = collapsed ? sc.mgc_TopVH : sc.mgc_TopH;
+				image = collapsed ? sc.TopCollapsedHandleImage : sc.TopHandleImage;
 				break;
 			case PanelDockStyle.Bottom:
-				image = collapsed ? sc.mgc_BottomVH : sc.mgc_BottomH;
+				image = collapsed ? sc.BottomCollapsedHandleImage : sc.BottomHandleImage;
 				break;
 		}
 

@@ -243,12 +243,12 @@ internal class HeaderContentPanel : RowPanel, EllipsisController, IToolTipElemen
 		_toolTipTxt = text;
 	}
 
-	bool EllipsisController._CanHover
+	bool EllipsisController.CanHover
 	{
 		get { return true; }
 	}
 
-	void EllipsisController._SetToolTipText(string value)
+	void EllipsisController.SetToolTipText(string value)
 	{
 		_toolTipTxt = value;
 	}
@@ -321,7 +321,7 @@ internal class CloseButtonElement : ButtonElement, IToolTipElement
 	protected override void OnClick()
 	{
 		if (_panel.Enabled)
-			_panel._DoHide();
+			_panel.DoHide();
 	}
 
 	public override void OnMouseDown(MouseEventArgs e)

@@ -36,7 +36,7 @@ internal class SplitContainerLayout : BasePanel
     {
         // The child list is rebuilt only when the layout is dirty and the container is not
         // suppressing changes. Otherwise the previous children and bounds are kept.
-        if (!_sc._ignoreChange && IsDirty)
+        if (!_sc.ignoreChange && IsDirty)
         {
             RebuildChildren();
             base.Layout(g);

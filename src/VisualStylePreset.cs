@@ -19,7 +19,7 @@ internal class VisualStylePreset
     // foreground color
     private Color _foreColor;
 
-    private ToolTipGradient _tooltipBackColor;
+    private ToolTipGradient _toolTipGradient;
     private Color _collapsingAreaColor;
     private Color _collapsingCueColor;
     private Color _fixedLineColor;
@@ -36,7 +36,7 @@ internal class VisualStylePreset
         // theme changes.
         table._backColor = SystemColors.Control;
         table._foreColor = SystemColors.ControlText;
-        table._tooltipBackColor = ToolTipGradient.None;
+        table._toolTipGradient = ToolTipGradient.None;
         table._collapsingAreaColor = StyleSet.SystemCollapsingAreaColor;
         table._collapsingCueColor = StyleSet.SystemCollapsingCueColor;
         table._fixedLineColor = StyleSet.SystemFixedLineColor;
@@ -48,7 +48,7 @@ internal class VisualStylePreset
         table = new VisualStylePreset(VisualStyle.Office2007Black);
         table._backColor = Color.FromArgb(255, 70, 70, 70);
         table._foreColor = Color.FromArgb(255, 0, 0, 0);
-        table._tooltipBackColor = ToolTipGradient.Vista;
+        table._toolTipGradient = ToolTipGradient.Vista;
         table._collapsingAreaColor = Color.DimGray;
         // Empty means the preset sets no colour. ApplyPreset still copies Empty onto the
         // container.
@@ -63,7 +63,7 @@ internal class VisualStylePreset
         table = new VisualStylePreset(VisualStyle.Office2007Blue);
         table._backColor = Color.FromArgb(255, 164, 195, 235);
         table._foreColor = Color.FromArgb(255, 21, 66, 139);
-        table._tooltipBackColor = ToolTipGradient.Blue;
+        table._toolTipGradient = ToolTipGradient.Blue;
         table._collapsingAreaColor = Color.FromArgb(255, 221, 231, 238);
         table._collapsingCueColor = Color.Empty;
         table._fixedLineColor = Color.FromArgb(255, 119, 147, 185);
@@ -75,7 +75,7 @@ internal class VisualStylePreset
         table = new VisualStylePreset(VisualStyle.Office2007Silver);
         table._backColor = Color.FromArgb(255, 170, 174, 181);
         table._foreColor = Color.FromArgb(255, 76, 83, 92);
-        table._tooltipBackColor = ToolTipGradient.Silver;
+        table._toolTipGradient = ToolTipGradient.Silver;
         table._collapsingAreaColor = Color.FromArgb(255, 156, 161, 168);
         table._collapsingCueColor = Color.Empty;
         table._fixedLineColor = Color.FromArgb(255, 235, 235, 235);
@@ -87,7 +87,7 @@ internal class VisualStylePreset
         table = new VisualStylePreset(VisualStyle.Office2010Black);
         table._backColor = Color.FromArgb(255, 139, 139, 139);
         table._foreColor = Color.FromArgb(255, 0, 0, 0);
-        table._tooltipBackColor = ToolTipGradient.Vista;
+        table._toolTipGradient = ToolTipGradient.Vista;
         table._collapsingAreaColor = Color.FromArgb(255, 180, 180, 180);
         table._collapsingCueColor = Color.Empty;
         table._fixedLineColor = Color.FromArgb(255, 82, 82, 82);
@@ -99,7 +99,7 @@ internal class VisualStylePreset
         table = new VisualStylePreset(VisualStyle.Office2010Blue);
         table._backColor = Color.FromArgb(255, 207, 221, 238);
         table._foreColor = Color.FromArgb(255, 30, 57, 91);
-        table._tooltipBackColor = ToolTipGradient.Blue;
+        table._toolTipGradient = ToolTipGradient.Blue;
         table._collapsingAreaColor = Color.FromArgb(255, 240, 245, 250);
         table._collapsingCueColor = Color.Empty;
         table._fixedLineColor = Color.FromArgb(255, 145, 166, 194);
@@ -111,7 +111,7 @@ internal class VisualStylePreset
         table = new VisualStylePreset(VisualStyle.Office2010Silver);
         table._backColor = Color.FromArgb(255, 233, 237, 241);
         table._foreColor = Color.FromArgb(255, 59, 59, 59);
-        table._tooltipBackColor = ToolTipGradient.Silver;
+        table._toolTipGradient = ToolTipGradient.Silver;
         table._collapsingAreaColor = Color.FromArgb(255, 248, 251, 255);
         table._collapsingCueColor = Color.FromArgb(255, 160, 164, 168);
         table._fixedLineColor = Color.FromArgb(255, 191, 195, 199);
@@ -123,7 +123,7 @@ internal class VisualStylePreset
         table = new VisualStylePreset(VisualStyle.Windows7);
         table._backColor = Color.FromArgb(255, 197, 207, 223);
         table._foreColor = Color.FromArgb(255, 30, 57, 91);
-        table._tooltipBackColor = ToolTipGradient.None;
+        table._toolTipGradient = ToolTipGradient.None;
         table._collapsingAreaColor = Color.FromArgb(255, 225, 232, 237);
         table._collapsingCueColor = Color.FromArgb(255, 119, 136, 153);
         table._fixedLineColor = Color.FromArgb(255, 138, 156, 184);
@@ -156,10 +156,10 @@ internal class VisualStylePreset
         set { _foreColor = value; }
     }
 
-    private ToolTipGradient TooltipBackColor
+    private ToolTipGradient ToolTipGradient
     {
-        get { return _tooltipBackColor; }
-        set { _tooltipBackColor = value; }
+        get { return _toolTipGradient; }
+        set { _toolTipGradient = value; }
     }
 
     // collpasing area color
@@ -226,7 +226,7 @@ internal class VisualStylePreset
             {
                 c.BackColor = table.BackColor;
                 c.ForeColor = table.ForeColor;
-                c.ToolTipGradient = table.TooltipBackColor;
+                c.ToolTipGradient = table.ToolTipGradient;
                 c.CollapsingAreaColor = table.CollapsingAreaColor;
                 c.CollapsingCueColor = table.CollapsingCueColor;
                 c.SplitterColor = table.SplitterColor;
@@ -240,7 +240,7 @@ internal class VisualStylePreset
                 // notified of each change.
                 System.ComponentModel.TypeDescriptor.GetProperties(c).Find("BackColor", false).SetValue(c, table.BackColor);
                 System.ComponentModel.TypeDescriptor.GetProperties(c).Find("ForeColor", false).SetValue(c, table.ForeColor);
-                System.ComponentModel.TypeDescriptor.GetProperties(c).Find("ToolTipGradient", false).SetValue(c, table.TooltipBackColor);
+                System.ComponentModel.TypeDescriptor.GetProperties(c).Find("ToolTipGradient", false).SetValue(c, table.ToolTipGradient);
                 System.ComponentModel.TypeDescriptor.GetProperties(c).Find("CollapsingAreaColor", false).SetValue(c, table.CollapsingAreaColor);
                 System.ComponentModel.TypeDescriptor.GetProperties(c).Find("CollapsingCueColor", false).SetValue(c, table.CollapsingCueColor);
                 System.ComponentModel.TypeDescriptor.GetProperties(c).Find("SplitterColor", false).SetValue(c, table.SplitterColor);
@@ -266,7 +266,7 @@ internal class VisualStylePreset
                 continue;
             if (t.ForeColor != c.ForeColor)
                 continue;
-            if (t.TooltipBackColor != c.ToolTipGradient)
+            if (t.ToolTipGradient != c.ToolTipGradient)
                 continue;
             if (t.CollapsingAreaColor != c.CollapsingAreaColor)
                 continue;

@@ -383,7 +383,7 @@ namespace C1.Win.SplitContainer
 		/// <summary>
 		/// Runs the close button: raises <see cref="CloseButtonClick"/> and hides the panel.
 		/// </summary>
-		internal void _DoHide()
+		internal void DoHide()
 		{
 			this.RaiseCloseButtonClick();
 			this.Visible = false;

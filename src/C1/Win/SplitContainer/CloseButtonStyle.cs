@@ -167,8 +167,8 @@ namespace C1.Win.SplitContainer {
 				// container.
 				if (_imgColor != value) {
 					_imgColor = value;
-					_InvalidateImg();
-					_cont?._Repaint();
+					InvalidateImage();
+					_cont?.Repaint();
 				}
 			}
 		}
@@ -198,8 +198,8 @@ namespace C1.Win.SplitContainer {
 				// into it.
 				if (_imgInnerColor != value) {
 					_imgInnerColor = value;
-					_InvalidateImg();
-					_cont?._Repaint();
+					InvalidateImage();
+					_cont?.Repaint();
 				}
 			}
 		}
@@ -236,7 +236,7 @@ namespace C1.Win.SplitContainer {
 			} set {
 				if (_backColor != value) {
 					_backColor = value;
-					_cont?._Repaint();
+					_cont?.Repaint();
 				}
 			}
 		}
@@ -265,7 +265,7 @@ namespace C1.Win.SplitContainer {
 			} set {
 				if (_borderColor != value) {
 					_borderColor = value;
-					_cont?._Repaint();
+					_cont?.Repaint();
 				}
 			}
 		}
@@ -290,7 +290,7 @@ namespace C1.Win.SplitContainer {
 				// Border has no image to rebuild, so a change only repaints.
 				if (_border != value) {
 					_border = value;
-					_cont?._Repaint();
+					_cont?.Repaint();
 				}
 			}
 		}
@@ -316,10 +316,10 @@ namespace C1.Win.SplitContainer {
 		public virtual void Dispose() {
 			// Only the cached image is owned here; the container and parent style are references
 			// and are left alone.
-			_InvalidateImg();
+			InvalidateImage();
 		}
 		/// <include file='Strings/ButtonStyle.xml' path='doc/_InvalidateImg/*' />
-		private void _InvalidateImg() {
+		private void InvalidateImage() {
 			_img?.Dispose();
 			_img = null;
 		}

@@ -155,15 +155,15 @@ namespace C1.Win.SplitContainer
 		{
 			// Layout is skipped during batched updates and while the owner suppresses
 			// invalidation.
-			if (_updating == 0 && !_owner._noInvalidate)
-				_owner._OnLayoutChanged();
+			if (_updating == 0 && !_owner.initializing)
+				_owner.OnLayoutChanged();
 		}
 
 		internal void EnsureSited(C1SplitterPanel panel)
 		{
 			// Adds the panel to the owner's design container under a unique name so the designer
 			// can select and serialize it; panels already sited are left alone.
-			if (!_owner._noInvalidate && panel.Site == null)
+			if (!_owner.initializing && panel.Site == null)
 			{
 				IContainer c = _owner.Container;
 				if (c != null)

@@ -161,7 +161,7 @@ namespace C1.Win.SplitContainer
 			return true;
 		}
 
-		int _iStartSize;
+		int _iStartPos;
 
 		/// <summary>
 		/// Drag positions are kept in screen coordinates so that layout changes during a live
@@ -170,7 +170,7 @@ namespace C1.Win.SplitContainer
 		protected override void BeginDrag(Point clientStartDragPos)
 		{
 			base.BeginDrag(clientStartDragPos);
-			_iStartSize = SplitContainer.PointToScreen(clientStartDragPos).Y;
+			_iStartPos = SplitContainer.PointToScreen(clientStartDragPos).Y;
 
 			// In deferred mode only the splitter moves. The offset turns a panel height into a
 			// splitter position.
@@ -271,7 +271,7 @@ namespace C1.Win.SplitContainer
 			// Example: a top-docked panel 100 high dragged 30 px down gives 130. The result is
 			// then clamped to the limits from CanDrag.
 			int dist = this._iPanelHeight;
-			int diff = screenDragPos.Y - this._iStartSize;
+			int diff = screenDragPos.Y - this._iStartPos;
 
 			if (this.Panel.Dock == PanelDockStyle.Top)
 			{
@@ -586,12 +586,12 @@ namespace C1.Win.SplitContainer
 			return true;
 		}
 
-		int _iStartSize;
+		int _iStartPos;
 
 		protected override void BeginDrag(Point clientStartDragPos)
 		{
 			base.BeginDrag(clientStartDragPos);
-			_iStartSize = SplitContainer.PointToScreen(clientStartDragPos).X;
+			_iStartPos = SplitContainer.PointToScreen(clientStartDragPos).X;
 
 			if (!Panel.ResizeWhileDragging)
 			{
@@ -682,7 +682,7 @@ namespace C1.Win.SplitContainer
 			var screenDragPos = ((Control)SplitContainer).PointToScreen(clientDragPos);
 
 			int dist = this._iPanelWidth;
-			int diff = screenDragPos.X - this._iStartSize;
+			int diff = screenDragPos.X - this._iStartPos;
 
 			if (this.Panel.EffectiveDockStyle == PanelDockStyle.Left)
 			{
@@ -851,11 +851,11 @@ namespace C1.Win.SplitContainer
 	/// </summary>
 	internal class EllipsizedTextElement : C1.Framework.TextElement
 	{
-		private readonly EllipsisController ownerStyles;
+		private readonly EllipsisController controller;
 
-		internal EllipsizedTextElement(EllipsisController ownerStyles)
+		internal EllipsizedTextElement(EllipsisController controller)
 		{
-			this.ownerStyles = ownerStyles;
+			this.controller = controller;
 		}
 
 		public override void RenderContent(Graphics graphics, Rectangle clipRect)
@@ -865,7 +865,7 @@ namespace C1.Win.SplitContainer
 			bool textChanged = false;
 			// Removes one visible character per pass and measures again, down to a single
 			// character. Measurement includes the style's padding (Inflate).
-			if (ownerStyles.TrimCaption)
+			if (controller.TrimCaption)
 			{
 				var sb = new StringBuilder(text);
 				int pos = text.Length;
@@ -884,7 +884,7 @@ namespace C1.Win.SplitContainer
 						// is trimmed, an empty prefix is saved instead.
 						if (!textChanged)
 						{
-							ownerStyles.SavePrefix(text);
+							controller.SavePrefix(text);
 							textChanged = true;
 						}	
 						pos--;
@@ -920,7 +920,7 @@ namespace C1.Win.SplitContainer
 			}
 			// save original text
 			if (!textChanged)
-				ownerStyles.SavePrefix(string.Empty);
+				controller.SavePrefix(string.Empty);
 			base.RenderContent(style, graphics, text, clipRect);
 		}
 
@@ -937,11 +937,11 @@ namespace C1.Win.SplitContainer
 				var rect1 = e.Bounds;
 				// collect sibling size
 				var s = parent.RenderStyle.ChildSpacing;
-				foreach (Element ter in parent.Children)
+				foreach (Element sibling in parent.Children)
 				{
-					if (ter != e && ter.Visible)
+					if (sibling != e && sibling.Visible)
 					{
-						var rect2 = ter.Bounds;
+						var rect2 = sibling.Bounds;
 						if ((rect2.Width > 0) &&
 							rect2.Bottom > rect1.Top && rect2.Top < rect1.Bottom)
 						{

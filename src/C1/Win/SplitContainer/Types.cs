@@ -162,8 +162,8 @@ namespace C1.Win.SplitContainer
 	{
 		bool TrimCaption { get; }
 		void SavePrefix(string text);
-		bool _CanHover { get; }
-		void _SetToolTipText(string value);
+		bool CanHover { get; }
+		void SetToolTipText(string value);
 	}
 
 	#endregion
