@@ -686,7 +686,7 @@ namespace C1.Win.SplitContainer
 								// Pixels are turned back into a percentage of the container
 								// extent. For example, 200 in an extent of 800 gives 25. The guard
 								// stops the SizeRatio setter from writing Height again.
-								this.SizeRatio = ((double)value * 100.0) / (double)this.containerExtent;
+								this.SizeRatio = value * 100.0 / this.containerExtent;
 								this.updatingSize = false;
 							}
 
@@ -775,7 +775,7 @@ namespace C1.Win.SplitContainer
 							if (!this.updatingSize && this.containerExtent > 0)
 							{
 								this.updatingSize = true;
-								this.SizeRatio = ((double)value * 100.0) / (double)this.containerExtent;
+								this.SizeRatio = value * 100.0 / this.containerExtent;
 								this.updatingSize = false;
 							}
 

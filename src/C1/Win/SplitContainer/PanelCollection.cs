@@ -67,7 +67,7 @@ namespace C1.Win.SplitContainer
 				{
 					// The panels are copied out first so the collection is already empty before
 					// any panel's Dispose runs and can react to it.
-					C1SplitterPanel[] array = (C1SplitterPanel[])Array.CreateInstance(typeof(C1SplitterPanel), count);
+					C1SplitterPanel[] array = new C1SplitterPanel[count];
 					Items.CopyTo(array, 0);
 					base.Clear();
 					for (int i = 0; i < count; i++)
@@ -140,7 +140,7 @@ namespace C1.Win.SplitContainer
 			// Detaching happens after the list is emptied; as in RemoveItem, panels leave the
 			// owner's control list and layout is requested.
 			int count = Items.Count;
-			C1SplitterPanel[] array = (C1SplitterPanel[])Array.CreateInstance(typeof(C1SplitterPanel), count);
+			C1SplitterPanel[] array = new C1SplitterPanel[count];
 			Items.CopyTo(array, 0);
 			base.ClearItems();
 			for (int i = 0; i < count; i++)

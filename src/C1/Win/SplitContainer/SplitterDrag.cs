@@ -73,7 +73,7 @@ namespace C1.Win.SplitContainer
 			int lastPanelIndex = panels.Count - 1;
 			// Panels after the last visible one have no effect, so the scans below stop at this
 			// index. It is -1 when nothing is visible.
-			while (lastPanelIndex >= 0 && !((Control)panels[lastPanelIndex]).Visible)
+			while (lastPanelIndex >= 0 && !panels[lastPanelIndex].Visible)
 			{
 				lastPanelIndex--;
 			}
@@ -193,7 +193,7 @@ namespace C1.Win.SplitContainer
 		{
 			// Redraw is switched off during the resize so panels don't flicker through
 			// intermediate layouts. It is then repainted once, including child controls.
-			Control splitContainer = (Control)this.SplitContainer;
+			Control splitContainer = this.SplitContainer;
 			Win32.SendMessage(splitContainer.Handle, Win32.WM_SETREDRAW, IntPtr.Zero, IntPtr.Zero);
 			SetPanelHeight(dist);
 			Win32.SendMessage(splitContainer.Handle, Win32.WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
@@ -266,7 +266,7 @@ namespace C1.Win.SplitContainer
 		/// <param name="clientDragPos">Current split handler location in the split container client area</param>
 		int GetDistance(Point clientDragPos)
 		{
-			var screenDragPos = ((Control)this.SplitContainer).PointToScreen(clientDragPos);
+			var screenDragPos = this.SplitContainer.PointToScreen(clientDragPos);
 
 			// Example: a top-docked panel 100 high dragged 30 px down gives 130. The result is
 			// then clamped to the limits from CanDrag.
@@ -357,7 +357,7 @@ namespace C1.Win.SplitContainer
 
 			// find last visible panel
 			int lastPanelIndex = panels.Count - 1;
-			while (lastPanelIndex >= 0 && !((Control)panels[lastPanelIndex]).Visible)
+			while (lastPanelIndex >= 0 && !panels[lastPanelIndex].Visible)
 			{
 				lastPanelIndex--;
 			}
@@ -504,7 +504,7 @@ namespace C1.Win.SplitContainer
 
 			// find last visible panel
 			int lastPanelIndex = panels.Count - 1;
-			while (lastPanelIndex >= 0 && !((Control)panels[lastPanelIndex]).Visible)
+			while (lastPanelIndex >= 0 && !panels[lastPanelIndex].Visible)
 			{
 				lastPanelIndex--;
 			}
@@ -610,7 +610,7 @@ namespace C1.Win.SplitContainer
 
 		private void MovingNow(int dist)
 		{
-			var splitContainer = (Control)SplitContainer;
+			var splitContainer = SplitContainer;
 			Win32.SendMessage(splitContainer.Handle, Win32.WM_SETREDRAW, IntPtr.Zero, IntPtr.Zero);
 			SetPanelWidth(dist);
 			Win32.SendMessage(splitContainer.Handle, Win32.WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
@@ -679,7 +679,7 @@ namespace C1.Win.SplitContainer
 		/// <param name="clientDragPos">Current split handler location in the split container client area</param>
 		private int GetDistance(Point clientDragPos)
 		{
-			var screenDragPos = ((Control)SplitContainer).PointToScreen(clientDragPos);
+			var screenDragPos = SplitContainer.PointToScreen(clientDragPos);
 
 			int dist = this._iPanelWidth;
 			int diff = screenDragPos.X - this._iStartPos;
@@ -759,7 +759,7 @@ namespace C1.Win.SplitContainer
 
 			// find last visible panel
 			int lastPanelIndex = panels.Count - 1;
-			while (lastPanelIndex >= 0 && !((Control)panels[lastPanelIndex]).Visible)
+			while (lastPanelIndex >= 0 && !panels[lastPanelIndex].Visible)
 			{
 				lastPanelIndex--;
 			}
