@@ -52,14 +52,14 @@ namespace C1.Win.SplitContainer
 		private PanelTextAlign headerTextAlign = PanelTextAlign.Left;
 		private Color lineBelowHeaderColor = Color.Empty;
 		private Color headerButtonBackColor = Color.Empty;
-		private double sizeRatio = 50.0d;
+		private double sizeRatio = LayoutConstants.DefaultRatio;
 		/// <summary>
 		/// These defaults must match ResetHeight/ResetWidth and the ShouldSerialize tests.
 		/// </summary>
 		private int requestedHeight = 100;
 		private int requestedWidth = 200;
-		private int minHeight = 40;
-		private int minWidth = 40;
+		private int minHeight = LayoutConstants.DefaultMinSize;
+		private int minWidth = LayoutConstants.DefaultMinSize;
 		private string collapsedToolTip = string.Empty;
 		private string collapsingToolTip = string.Empty;
 		private string closeButtonToolTip = string.Empty;
@@ -491,10 +491,10 @@ namespace C1.Win.SplitContainer
 			set
 			{
 				// The ratio is kept between 0 and 100 percent.
-				if (value < 0.0d)
-					value = 0.0d;
-				else if (value > 100.0d)
-					value = 100.0d;
+				if (value < LayoutConstants.MinRatio)
+					value = LayoutConstants.MinRatio;
+				else if (value > LayoutConstants.MaxRatio)
+					value = LayoutConstants.MaxRatio;
 
 				// The value is rounded to three decimals before the equality test. A
 				// pixel-to-ratio round trip such as 150 * 100 / 700 = 21.428571… is stored as
@@ -536,13 +536,13 @@ namespace C1.Win.SplitContainer
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		protected bool ShouldSerializeSizeRatio()
 		{
-			return !(this.sizeRatio == 50.0d);
+			return !(this.sizeRatio == LayoutConstants.DefaultRatio);
 		}
 
 		/// <exclude />
 		public void ResetSizeRatio()
 		{
-			this.SizeRatio = 50.0d;
+			this.SizeRatio = LayoutConstants.DefaultRatio;
 		}
 
 		/// <summary>
@@ -824,7 +824,7 @@ namespace C1.Win.SplitContainer
 		/// </summary>
 		[C1Category("Layout")]
 		[C1Description("C1SplitterPanel.MinHeight", "Specifies the minimum height of the panel.")]
-		[DefaultValue(40)]
+		[DefaultValue(LayoutConstants.DefaultMinSize)]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[Localizable(true)]
 		public int MinHeight
@@ -855,7 +855,7 @@ namespace C1.Win.SplitContainer
 		/// </summary>
 		[C1Category("Layout")]
 		[C1Description("C1SplitterPanel.MinWidth", "Specifies the minimum width of the panel.")]
-		[DefaultValue(40)]
+		[DefaultValue(LayoutConstants.DefaultMinSize)]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[Localizable(true)]
 		public int MinWidth
