@@ -5,12 +5,12 @@ using C1.Win.SplitContainer;
 
 internal class CollapsingAreaPanel : RowPanel
 {
-	private C1SplitterPanel _parent;
+	private C1SplitterPanel _panel;
 	private CollapsingHandlePanel _collapsingHandle;
 
 	internal CollapsingAreaPanel(C1SplitterPanel panel)
 	{
-		_parent = panel;
+		_panel = panel;
 		_collapsingHandle = new CollapsingHandlePanel(panel);
 		Children.Add(_collapsingHandle);
 	}
@@ -21,12 +21,12 @@ internal class CollapsingAreaPanel : RowPanel
 		C1.Framework.Style style = styles[ScStyles.CollapsingArea].Clone();
 
 		// override particular style attributes used by current LookandFeel
-		C1SplitContainer sc = _parent.SplitContainer;
+		C1SplitContainer sc = _panel.SplitContainer;
 		style.BackColor = sc.CollapsingAreaColor;
 
 		// The collapsing strip's thickness runs across the split direction: width for horizontal
 		// panels, height otherwise.
-		if (_parent.IsHorizontallyDocked)
+		if (_panel.IsHorizontallyDocked)
 			Width = sc.SplitSectionWidth;
 		else
 			Height = sc.SplitSectionWidth;
@@ -40,11 +40,11 @@ internal class CollapsingAreaPanel : RowPanel
 
 internal class CollapsingHandlePanel : RowPanel, IToolTipElement
 {
-	private C1SplitterPanel _parent;
+	private C1SplitterPanel _panel;
 
 	internal CollapsingHandlePanel(C1SplitterPanel panel)
 	{
-		_parent = panel;
+		_panel = panel;
 		HitTestable = true;
 	}
 
@@ -53,20 +53,20 @@ internal class CollapsingHandlePanel : RowPanel, IToolTipElement
 		get
 		{
 			string str = string.Empty;
-			C1SplitContainer sc = _parent.SplitContainer;
+			C1SplitContainer sc = _panel.SplitContainer;
 			if (sc != null)
 			{
 				// A hidden panel counts as collapsed, so the collapsed tooltip is used; an empty
 				// panel-level text falls back to the container's text.
-				if (_parent.Visible)
+				if (_panel.Visible)
 				{
-					str = _parent.CollapsingToolTip;
+					str = _panel.CollapsingToolTip;
 					if (str.Length == 0)
 						str = sc.CollapsingToolTip;
 				}
 				else
 				{ // panel is collapsed
-					str = _parent.CollapsedToolTip;
+					str = _panel.CollapsedToolTip;
 					if (str.Length == 0)
 						str = sc.CollapsedToolTip;
 				}
@@ -74,7 +74,7 @@ internal class CollapsingHandlePanel : RowPanel, IToolTipElement
 				// "{0}" is replaced with the panel text; Trim removes spaces left when that text
 				// is empty.
 				if (str.Contains("{0}"))
-					str = str.Replace("{0}", _parent.Text).Trim();
+					str = str.Replace("{0}", _panel.Text).Trim();
 			}
 
 			return str;
@@ -87,7 +87,7 @@ internal class CollapsingHandlePanel : RowPanel, IToolTipElement
 
 		// get the current handle image
 		Image image = null;
-		C1SplitterPanel p = _parent;
+		C1SplitterPanel p = _panel;
 		C1SplitContainer sc = p.SplitContainer;
 		bool collapsed = !p.Visible;
 		switch (p.Dock)
@@ -119,30 +119,30 @@ internal class CollapsingHandlePanel : RowPanel, IToolTipElement
 	public override void OnClick(EventArgs e)
 	{
 		// Clicking toggles collapse, because collapse is the panel's visibility.
-		_parent.Visible = !_parent.Visible;
+		_panel.Visible = !_panel.Visible;
 	}
 }
 
 internal class FixedLinePanel : RowPanel
 {
-	private C1SplitterPanel _parent;
+	private C1SplitterPanel _panel;
 	private bool _horizontal;
 
 	internal FixedLinePanel(C1SplitterPanel panel, bool horizontal)
 		: base(null)
 	{
-		_parent = panel;
+		_panel = panel;
 		_horizontal = horizontal;
 	}
 
 	internal C1SplitterPanel Panel
 	{
-		get { return _parent; }
+		get { return _panel; }
 	}
 
 	internal void ApplyStyle(StyleSet styles)
 	{
-		C1SplitContainer sc = _parent.SplitContainer;
+		C1SplitContainer sc = _panel.SplitContainer;
 
 		// get the style defined for the fixed line
 		C1.Framework.Style style = styles[ScStyles.FixedLine].Clone();

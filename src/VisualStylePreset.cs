@@ -162,7 +162,7 @@ internal class VisualStylePreset
         set { _toolTipGradient = value; }
     }
 
-    // collpasing area color
+    // collapsing area color
     private Color CollapsingAreaColor
     {
         get { return _collapsingAreaColor; }

@@ -597,12 +597,12 @@ namespace C1.Win.SplitContainer
 			{
 				if (Panel.EffectiveDockStyle == PanelDockStyle.Left)
 				{
-					// dragging upwards
+					// dragging leftwards
 					this._iDragOffset = this.PositionX - _iPanelWidth;
 				}
 				else
 				{
-					// dragging downwards
+					// dragging rightwards
 					this._iDragOffset = this.PositionX + _iPanelWidth;
 				}
 			}
@@ -639,12 +639,12 @@ namespace C1.Win.SplitContainer
 
 			if (Panel.EffectiveDockStyle == PanelDockStyle.Left)
 			{
-				// upwards
+				// leftwards
 				this.PositionX = GetDistance(clientDragPos) + this._iDragOffset;
 			}
 			else
 			{
-				// downwards
+				// rightwards
 				this.PositionX = this._iDragOffset - GetDistance(clientDragPos);
 			}
 		}
